@@ -42,7 +42,7 @@ public class GameManager : MonoBehaviour
     public float inputOffset;
     public float inputOffsetPast;
     private GameObject noteToSpawn;
-    private PianoNoteMecanim noteToHit;
+    private PianoNote noteToHit;
     private bool spawned1, spawned2;
     public Animator[] holders;
     public Image ending;
@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
 
         for (int x = 0; x < spawnPoints.Length; x++)
         {
-            spawnPoints[x].GetComponent<PianoNoteMecanim>().FindCorrectKey();
+            spawnPoints[x].GetComponent<PianoNote>().FindCorrectKey();
             spawnPoints[x].SetActive(false);
 
         }
@@ -120,8 +120,8 @@ public class GameManager : MonoBehaviour
             for (int y = 0; y < 5; y++)
             {
                 noteToSpawn = Instantiate(spawnPoints[x], spawnPoints[x].transform.position, Quaternion.identity) as GameObject;
-                noteToSpawn.GetComponent<PianoNoteMecanim>().enabled = true;
-                noteToSpawn.GetComponent<PianoNoteMecanim>().FindCorrectKey();
+                noteToSpawn.GetComponent<PianoNote>().enabled = true;
+                noteToSpawn.GetComponent<PianoNote>().FindCorrectKey();
                 noteToSpawn.SetActive(false);
                 notesPool.Add(noteToSpawn);
             }
@@ -244,7 +244,7 @@ public class GameManager : MonoBehaviour
         {
             foreach (GameObject note in noteObjects)
             {
-                noteToHit = note.GetComponent<PianoNoteMecanim>();
+                noteToHit = note.GetComponent<PianoNote>();
 
                 for (int x = 0; x < inputs[noteToHit.correctKey].Count; x++)
                 {
@@ -289,6 +289,7 @@ public class GameManager : MonoBehaviour
         streakText.gameObject.SetActive(false);
         
         SoundEffectsManager.Singleton.PlayWrongKeySound();
+        FailStateCheck();
     }
 
     /// <summary>
@@ -350,6 +351,7 @@ public class GameManager : MonoBehaviour
         else
         {
             notePlacement = Random.Range(0, 6);
+            spawned1 = true;
         }
 
         var doubleKey = false;
@@ -372,11 +374,11 @@ public class GameManager : MonoBehaviour
                 {
                     // Each spawned flag lets exactly one pooled note of its lane activate, and is
                     // cleared on the first match.
-                    if (note.GetComponent<PianoNoteMecanim>().key == notePlacement && spawned1 == true)
+                    if (note.GetComponent<PianoNote>().key == notePlacement && spawned1 == true)
                     {
                         spawned1 = false;
                         note.SetActive(true);
-                        note.GetComponent<PianoNoteMecanim>().OnMove();
+                        note.GetComponent<PianoNote>().OnMove();
                         break;
                     }
                 }
@@ -395,17 +397,17 @@ public class GameManager : MonoBehaviour
             {
                 if (!note.activeInHierarchy)
                 {
-                    if (note.GetComponent<PianoNoteMecanim>().key == key1 && spawned1 == true)
+                    if (note.GetComponent<PianoNote>().key == key1 && spawned1 == true)
                     {
                         spawned1 = false;
                         note.SetActive(true);
-                        note.GetComponent<PianoNoteMecanim>().OnMove();
+                        note.GetComponent<PianoNote>().OnMove();
                     }
-                    if (note.GetComponent<PianoNoteMecanim>().key == key2 && spawned2 == true)
+                    if (note.GetComponent<PianoNote>().key == key2 && spawned2 == true)
                     {
                         spawned2 = false;
                         note.SetActive(true);
-                        note.GetComponent<PianoNoteMecanim>().OnMove();
+                        note.GetComponent<PianoNote>().OnMove();
                     }
                 }
             }

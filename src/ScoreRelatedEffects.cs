@@ -15,7 +15,7 @@ public class ScoreRelatedEffects : MonoBehaviour
     public GameObject monsterGirl;
     public GameObject monsterGirl1;
 
-    GameManagerCopy GM;
+    GameManager GM;
     int scareCount;
     private AudioSource creepyRadio;
     private bool creepyRadioPlayed;
@@ -27,7 +27,7 @@ public class ScoreRelatedEffects : MonoBehaviour
         if (om.level == 1)
             Debug.Log("hi");
 
-        GM = GameManagerCopy.Instance;
+        GM = GameManager.Instance;
         
         theaterColor = GetComponent<SpriteRenderer>();
 

@@ -8,12 +8,12 @@ public class TutorialHorrorEffects : MonoBehaviour {
 	public GameObject lightsOut;
 	public GameObject lightsIn;
 
-	GameManagerCopy gm;
+	GameManager gm;
 
 	// Use this for initialization
 	void Start () 
 	{	
-		gm = GameManagerCopy.Instance;
+		gm = GameManager.Instance;
 		
 		if(SceneManager.GetActiveScene().name == "tutorial")
 		{

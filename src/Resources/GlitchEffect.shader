@@ -1,0 +1,2 @@
+// Blank placeholder: the renderer is not rebuilt.
+Shader "Hidden/GlitchEffect" { SubShader { Pass { } } }
