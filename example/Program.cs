@@ -31,25 +31,29 @@ public static class Program
         }
     }
 
-    /// <summary>Runs the scene until quit or 2 s after the last input line; the trace is Engine.Trace.</summary>
+    /// <summary>Loads the scene afresh, then runs the input.</summary>
     public static void Play(string scene, IEnumerable<string> input)
     {
-        var steps = input.Select((line, index) => Parse(line.Trim(), index + 1)).Where(s => s.act != null).OrderBy(s => s.frame).ToList();
         if (!Scenes.All.ContainsKey(scene))
             throw new ArgumentException("unknown scene: " + scene);
         Engine.Reset();
         foreach (var entry in Scenes.All)
             Engine.RegisterScene(entry.Key, entry.Value);
         Engine.LoadScene(scene);
-        var end = (steps.Count == 0 ? 0 : steps.Last().frame) + 120;
+        Run(input);
+    }
+
+    /// <summary>Runs frames until quit or 2 s after the last input line; the trace is Engine.Trace.</summary>
+    public static void Run(IEnumerable<string> input)
+    {
+        var steps = input.Select((line, index) => Parse(line.Trim(), index + 1)).Where(s => s.act != null).OrderBy(s => s.frame).ToList();
+        var end = (steps.Count == 0 ? Engine.Frame : steps.Last().frame) + 120;
         while (!Engine.QuitAsked && Engine.Frame < end)
-        {
             Engine.RunFrame(() =>
             {
                 for (; steps.Count > 0 && steps[0].frame <= Engine.Frame; steps.RemoveAt(0))
                     steps[0].act();
             });
-        }
     }
 
     static (int frame, Action act) Parse(string line, int number)
