@@ -90,7 +90,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public bool activeSelf => active;
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public T AddComponent<T>() where T : Component, new()
@@ -177,15 +176,9 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => rotationValue;
-            set
-            {
-                if (value != rotationValue)
-                    Engine.Log(name, "rotation " + value);
-                rotationValue = value;
-            }
+            set => rotationValue = Engine.Change(rotationValue, value, name, "rotation " + value);
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
     }
 

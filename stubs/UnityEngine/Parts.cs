@@ -68,12 +68,7 @@ namespace UnityEngine
         public Color color
         {
             get => tint;
-            set
-            {
-                if (value != tint)
-                    Engine.Log(name, "color " + value);
-                tint = value;
-            }
+            set => tint = Engine.Change(tint, value, name, "color " + value);
         }
 
         /// <summary>One instance per renderer; a copied renderer makes its own.</summary>
@@ -147,22 +142,22 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         int startFrame;
+        bool playing;
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public int timeSamples => isPlaying && clip ? (int)((long)(Engine.Frame - startFrame) * clip.frequency / 60) : 0;
+        public int timeSamples => playing && clip ? (int)((long)(Engine.Frame - startFrame) * clip.frequency / 60) : 0;
 
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
             startFrame = Engine.Frame;
             Engine.Log(name, "play");
         }
 
         public void Stop()
         {
-            if (isPlaying)
+            if (playing)
                 Engine.Log(name, "stop");
-            isPlaying = false;
+            playing = false;
         }
     }
 }

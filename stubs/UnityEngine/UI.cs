@@ -8,12 +8,7 @@ namespace UnityEngine.UI
         public string text
         {
             get => content;
-            set
-            {
-                if (value != content)
-                    Engine.Log(name, "text " + value);
-                content = value;
-            }
+            set => content = Engine.Change(content, value, name, "text " + value);
         }
     }
 
