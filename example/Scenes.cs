@@ -124,10 +124,9 @@ public static class Scenes
     static void Level1()
     {
         Level();
-        var theater = Add<ScoreRelatedEffects>("Theater").gameObject;
-        theater.AddComponent<SpriteRenderer>();
-        theater.AddComponent<AudioSource>();
-        var effects = theater.GetComponent<ScoreRelatedEffects>();
+        var effects = Add<ScoreRelatedEffects>("Theater");
+        effects.gameObject.AddComponent<SpriteRenderer>();
+        effects.gameObject.AddComponent<AudioSource>();
         effects.monsterGirl = Add<SpriteRenderer>("MonsterGirl").gameObject;
         effects.monsterGirl.SetActive(false);
         effects.monsterGirl1 = Add<SpriteRenderer>("MonsterGirl1").gameObject;

@@ -35,8 +35,7 @@ namespace UnityEngine
             root.gameObject.kept = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
 
         /// <summary>Copies the object with its children and components; fields are copied as they are.</summary>
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
