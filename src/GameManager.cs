@@ -259,6 +259,7 @@ public class GameManager : MonoBehaviour
                         CheckDifferentiatedInputs(inputs[noteToHit.correctKey][x], noteToHit.key);
 
                         inputs[noteToHit.correctKey].Remove(inputs[noteToHit.correctKey][x]);
+                        x--;
                         streak++;
                         correctNotes++;
                         health++;
@@ -267,6 +268,7 @@ public class GameManager : MonoBehaviour
                     {
                         HitTheWrongKey();
                         inputs[noteToHit.correctKey].Remove(inputs[noteToHit.correctKey][x]);
+                        x--;
                     }
                 }
             }

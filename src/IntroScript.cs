@@ -41,9 +41,8 @@ public class IntroScript : MonoBehaviour {
 	void Update () {
 		if(om.level != -1)
 		{
-			// Uses PingPong with a negative length on purpose, giving a value that swings through
-			// negative numbers over time.
-			Camera.main.GetComponent<Vignetting>().chromaticAberration = Mathf.PingPong(Time.time * speed, -10f);
+			// Negates PingPong, giving a value that swings between 0 and -10 over time.
+			Camera.main.GetComponent<Vignetting>().chromaticAberration = -Mathf.PingPong(Time.time * speed, 10f);
 			ActivateContinue();
 		}
 		else

@@ -50,9 +50,9 @@ public class OverworldManager : MonoBehaviour {
         {
 			if(isMenu)
 			{
-				// Only the component is destroyed here, not its game object.
-				Destroy(instance);
+				Destroy(instance.gameObject);
 				instance = this;
+				DontDestroyOnLoad(this.gameObject);
 			}
 			else
 				Destroy(this.gameObject);

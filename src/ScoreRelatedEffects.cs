@@ -96,13 +96,14 @@ public class ScoreRelatedEffects : MonoBehaviour
 
 
     /// <summary>
-    /// Hides both scare figures and turns the glitch off, whichever scare called it.
+    /// Hides both scare figures, whichever scare called it, and leaves the glitch on only in the
+    /// score bands that keep it on, 210 to 499.
     /// </summary>
     void TurnOffScaryPic()
     {
         TurnOff(monsterGirl1);
         monsterGirl.SetActive(false);
-        cam.GetComponent<GlitchEffect>().enabled = false;
+        cam.GetComponent<GlitchEffect>().enabled = GM.score >= 210 && GM.score < 500;
 
         gameObject.SetActive(true);
     }
@@ -177,6 +178,9 @@ public class ScoreRelatedEffects : MonoBehaviour
 
     void unscare()
     {
+        // The second scare keeps its radio and glitch until TurnOffScaryPic hides its figure.
+        if (monsterGirl.activeInHierarchy)
+            return;
         if (creepyRadioPlayed == true)
         {
             creepyRadio.Stop();

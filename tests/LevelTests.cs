@@ -44,6 +44,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void PressesBufferedInALaneAreAllJudgedInTurn()
+    {
+        // Two D presses before any lane 1 note are both judged when it comes, so the on-time one hits.
+        Program.Play("Level1", new[] { "4.00 D", "4.10 D", "5.00 S", "6.50 D" });
+
+        Assert.Contains("5.00 Score: text -10", Engine.Trace);
+        Assert.Contains("6.50 Lane1: trigger playGreat", Engine.Trace);
+    }
+
+    [Fact]
     public void ChartSpawnsTwoLanesAtOnceAndARandomLaneWithoutPayload()
     {
         Program.Play("Level1", new string[0]);

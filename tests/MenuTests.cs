@@ -19,11 +19,16 @@ public class MenuTests
         Assert.Equal("Koreographer Assets/Level1Koreography", kept.nameOfPath);
         Assert.Equal(10, kept.sceneHealth);
 
-        // Back in the menu, its own copy takes over and the next click still starts its level.
-        Program.Run(new[] { "6.00 Return", "7.00 click 2" });
-        Assert.NotSame(kept, OverworldManager.Instance);
-        Assert.Contains("7.00 SceneManager: loaded feedbackPrototype", Engine.Trace);
-        Assert.Equal(2, OverworldManager.Instance.level);
+        // Back in the menu, its own copy replaces the kept one, is kept in turn, and its next click
+        // still starts its level.
+        Program.Run(new[] { "6.00 Return" });
+        var menuCopy = OverworldManager.Instance;
+        Assert.NotSame(kept, menuCopy);
+        Assert.True(kept.gameObject == null);
+        Program.Run(new[] { "9.00 click 2" });
+        Assert.Contains("9.00 SceneManager: loaded feedbackPrototype", Engine.Trace);
+        Assert.Same(menuCopy, OverworldManager.Instance);
+        Assert.Equal(2, menuCopy.level);
 
         Program.Play("MainMenu", new[] { "0.50 click -1" });
         Assert.Contains("0.50 Application: quit", Engine.Trace);
