@@ -54,20 +54,20 @@ public class HorrorEffects : MonoBehaviour
 
         
         // Fires on the first key press after 7.3 s of playback. It shows MonsterGirl, hides this
-        // object and schedules TurnOffSon 0.75 s later. scareCount keeps it to one time.
+        // object and schedules TurnOffScaryPic 0.75 s later. scareCount keeps it to one time.
         if ((float)AudioSettings.dspTime - GM.dspOffset > 7.3f && scareCount == 0 && Input.anyKeyDown)
         {
             
             MonsterGirl.SetActive(true);
             gameObject.SetActive(false);
-            Invoke("TurnOffSon", .75f);
+            Invoke("TurnOffScaryPic", .75f);
             scareCount++;
         }
 
 
     }
 
-    void TurnOffSon()
+    void TurnOffScaryPic()
     {
         // Acts only after the single jump scare, when scareCount is 1.
         if(scareCount == 1)
