@@ -79,7 +79,6 @@ public class GameManager : MonoBehaviour
         {
             keysToHit = keyboardKeys;
         }
-        om = OverworldManager.Instance;
 
         koreo = Resources.Load<Koreography>("Koreographer Assets/Level1Koreography");
 
@@ -119,7 +118,7 @@ public class GameManager : MonoBehaviour
 
             for (int y = 0; y < 5; y++)
             {
-                noteToSpawn = Instantiate(spawnPoints[x], spawnPoints[x].transform.position, Quaternion.identity) as GameObject;
+                noteToSpawn = Instantiate(spawnPoints[x], spawnPoints[x].transform.position, Quaternion.identity);
                 noteToSpawn.GetComponent<PianoNote>().enabled = true;
                 noteToSpawn.GetComponent<PianoNote>().FindCorrectKey();
                 noteToSpawn.SetActive(false);

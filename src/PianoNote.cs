@@ -127,7 +127,6 @@ public class PianoNote : MonoBehaviour
 		dissolve = GetComponent<SpriteRenderer>().material;
 		gm = GameManager.Instance;
 		once = false;
-		dissolve = GetComponent<SpriteRenderer>().material;
 		originalRotation = transform.rotation;
 		originalPosition = transform.position;
 		originalScale = transform.localScale;
